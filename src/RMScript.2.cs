@@ -82,9 +82,7 @@ public partial class RMScript : RandomMap
         }
         if (MaintainCount >0)
         {
-            // With "<=", a spawn still happens at exactly MaintainCount, so the count can reach
-            // MaintainCount + 1.
-            TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<=",MaintainCount);
+            TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<",MaintainCount);
         }
         if (!string.IsNullOrEmpty(strReqQuestVar))
         {
