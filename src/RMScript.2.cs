@@ -19,6 +19,7 @@ public partial class RMScript : RandomMap
 
         string campLocString=null;
         int moveTriggerID=-1;
+        int triggerLoopID=-1;
         int factoryArmyID=-1;
         int deployArmyID=nPredefinedArmyID;
         
@@ -61,13 +62,13 @@ public partial class RMScript : RandomMap
             {
                 // The re-send period is fixed at 19 seconds here. The at-location variant takes it
                 // from nLoopDelay.
-                CreateTrigger(NamePrefix+m_CurrentCampIndex+"_TRIGGER_LOOP", false, false, true);
+                triggerLoopID = CreateTrigger(NamePrefix+m_CurrentCampIndex+"_TRIGGER_LOOP", false, false, true);
                 TriggerCondition_Timer(19.0f);
                 TriggerEffect_ArmyMove(playerID, deployArmyID, strTargetLoc, startActiveString);
             }
             
             moveTriggerID = CreateTrigger(NamePrefix+m_CurrentCampIndex+"_TRIGGER_MOVE", false, false);
-            TriggerEffect_ArmyMove(playerID, deployArmyID, strTargetLoc, startActiveString);
+            TriggerEffect_ArmyMove(playerID, deployArmyID, strTargetLoc, startActiveString, triggerLoopID);
         }
 
         // The spawn trigger is the one returned. Each firing deploys one strDeployUnit at the
