@@ -221,7 +221,7 @@ public partial class RMScript : RandomMap
                     playerStart.SetWarnFailure(false);
                     playerStart.SetQuest(true);
                     playerStart.Build();
-                    base.SetQuestTargetPlaceAtCenter("Player" + i, true);
+                    base.SetQuestTargetPlaceAtCenter("Player" + (areaCounter - 1), true);
                 }
             }
         }
