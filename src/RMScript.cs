@@ -43,131 +43,113 @@ public partial class RMScript : RandomMap
         RMScript.ExternalObjectSet result = new RMScript.ExternalObjectSet();
         result.ObjectList = new System.Collections.Generic.Dictionary<string, ObjectDef>();
         result.GroupingList = new System.Collections.Generic.Dictionary<string, Grouping>();
-        int externalObject;
-        for (externalObject = 0; externalObject < base.cNumberExternalObjects; externalObject++)
+        for (int externalObject = 0; externalObject < base.cNumberExternalObjects; externalObject++)
         {
             string areaString = RandomMap.ExternObjGetArea(externalObject);
-            Area anyArea = RandomMap.FindArea(areaString);
-            if (anyArea == null)
+            Area area = RandomMap.FindArea(areaString);
+            if (area != null)
             {
-            }
-            else
-            {
-                int playerNum = RandomMap.ExternObjGetTeam(externalObject);
-                if (playerNum >= 0)
+                int teamNum = RandomMap.ExternObjGetTeam(externalObject);
+                if (teamNum >= 0)
                 {
-                    int teamNum = playerNum;
-                    if (teamNum >= 0)
+                    string resourceString = RandomMap.ExternObjGetData(externalObject);
+                    if (resourceString != "")
                     {
-                        string resourceString = RandomMap.ExternObjGetData(externalObject);
-                        if (!(resourceString == ""))
+                        System.Collections.Generic.List<Constraint> externalConstraints = null;
+                        // TryGetValue leaves the list null when the area has no registered
+                        // constraints, which the null checks below rely on.
+                        mQuestTargetConstraints.TryGetValue(areaString, out externalConstraints);
+                        // The per-object centring flag takes precedence. Only when it is false
+                        // is the area-wide setting consulted, and an area with no setting
+                        // leaves the flag false.
+                        bool placeAtCenter = RandomMap.ExternObjGetForceToCenter(externalObject);
+                        if (!placeAtCenter)
                         {
-                            System.Collections.Generic.List<Constraint> external_constraints = null;
-                            // TryGetValue leaves the list null when the area has no registered
-                            // constraints, which the null checks below rely on.
-                            mQuestTargetConstraints.TryGetValue(areaString, out external_constraints);
-                            // The per-object centring flag takes precedence. Only when it is false
-                            // is the area-wide setting consulted, and an area with no setting
-                            // leaves the flag false.
-                            bool flag = RandomMap.ExternObjGetForceToCenter(externalObject);
-                            if (!flag)
+                            mQuestTargetPlaceAtCenter.TryGetValue(areaString, out placeAtCenter);
+                        }
+                        string externalObjectType = RandomMap.ExternObjGetType(externalObject);
+                        string externalName = RandomMap.ExternObjGetName(externalObject);
+                        if (externalObjectType == "proto")
+                        {
+                            ObjectDef newObject = new ObjectDef(externalName);
+                            // Dictionary.Add throws on a duplicate key, so proto names must be
+                            // unique among the external objects. Grouping names have their own
+                            // dictionary and must be unique there.
+                            result.ObjectList.Add(externalName, newObject);
+                            int count = RandomMap.ExternObjGetCount(externalObject);
+                            // A count of zero or less keeps the definition in the result but
+                            // places nothing.
+                            if (count > 0)
                             {
-                                mQuestTargetPlaceAtCenter.TryGetValue(areaString, out flag);
-                            }
-                            string externalObjectType = RandomMap.ExternObjGetType(externalObject);
-                            string externalName = RandomMap.ExternObjGetName(externalObject);
-                            if (externalObjectType == "proto")
-                            {
-                                ObjectDef newObject = new ObjectDef(externalName);
-                                // Dictionary.Add throws on a duplicate key, so proto names must be
-                                // unique among the external objects. Grouping names have their own
-                                // dictionary and must be unique there.
-                                result.ObjectList.Add(externalName, newObject);
-                                int count = RandomMap.ExternObjGetCount(externalObject);
-                                // A count of zero or less keeps the definition in the result but
-                                // places nothing.
-                                if (count > 0)
+                                if (RandomMap.ExternObjGetUseQuestTargetIndicator(externalObject))
                                 {
-                                    if (RandomMap.ExternObjGetUseQuestTargetIndicator(externalObject))
+                                    newObject.SetQuestTargetIndicator("Effects\\GamePlay\\Highlight\\Highlight.xml");
+                                }
+                                // Each placement holds one item of the data string. Class,
+                                // constraints and placement are applied only when AddItem
+                                // succeeds.
+                                if (newObject.AddItem(resourceString, 1, clusterDistance))
+                                {
+                                    if (questTargetClass != null)
                                     {
-                                        newObject.SetQuestTargetIndicator("Effects\\GamePlay\\Highlight\\Highlight.xml");
+                                        newObject.AddToClass(questTargetClass);
                                     }
-                                    // Each placement holds one item of the data string. Class,
-                                    // constraints and placement are applied only when AddItem
-                                    // succeeds.
-                                    if (newObject.AddItem(resourceString, 1, clusterDistance))
+                                    if (externalConstraints != null)
                                     {
-                                        if (questTargetClass != null)
+                                        foreach (Constraint item in externalConstraints)
                                         {
-                                            newObject.AddToClass(questTargetClass);
+                                            newObject.AddConstraint(item);
                                         }
-                                        if (external_constraints != null)
-                                        {
-                                            System.Collections.IEnumerator eingen4 = (external_constraints).GetEnumerator();
-                                            Constraint item;
-                                            while (eingen4.MoveNext())
-                                            {
-                                                item = (Constraint)eingen4.Current;
-                                                {
-                                                    newObject.AddConstraint(item);
-                                                }
-                                            }
-                                        }
-                                        // Centred objects go to the area's location; the rest are
-                                        // placed anywhere inside the area. The count is the number
-                                        // of placements.
-                                        if (flag)
-                                        {
-                                            newObject.PlaceAtAreaLoc(teamNum, anyArea, count);
-                                        }
-                                        else
-                                        {
-                                            newObject.PlaceInArea(teamNum, anyArea, count);
-                                        }
+                                    }
+                                    // Centred objects go to the area's location; the rest are
+                                    // placed anywhere inside the area. The count is the number
+                                    // of placements.
+                                    if (placeAtCenter)
+                                    {
+                                        newObject.PlaceAtAreaLoc(teamNum, area, count);
+                                    }
+                                    else
+                                    {
+                                        newObject.PlaceInArea(teamNum, area, count);
                                     }
                                 }
                             }
-                            else
+                        }
+                        else
+                        {
+                            // Types other than "proto" and "group" are ignored and do not
+                            // appear in the result.
+                            if (externalObjectType == "group")
                             {
-                                // Types other than "proto" and "group" are ignored and do not
-                                // appear in the result.
-                                if (externalObjectType == "group")
+                                Grouping newGrouping = new Grouping(externalName, resourceString);
+                                // Groupings may be placed partly off the map.
+                                newGrouping.SetGroupingPlaceOffMapOK(true);
+                                result.GroupingList.Add(externalName, newGrouping);
+                                int count = RandomMap.ExternObjGetCount(externalObject);
+                                if (count > 0)
                                 {
-                                    Grouping newGrouping = new Grouping(externalName, resourceString);
-                                    // Groupings may be placed partly off the map.
-                                    newGrouping.SetGroupingPlaceOffMapOK(true);
-                                    result.GroupingList.Add(externalName, newGrouping);
-                                    int count = RandomMap.ExternObjGetCount(externalObject);
-                                    if (count > 0)
+                                    if (questTargetClass != null)
                                     {
-                                        if (questTargetClass != null)
+                                        newGrouping.AddToClass(questTargetClass);
+                                    }
+                                    GroupingRotationType rotationType = RandomMap.ExternObjGetGroupingRotationType(externalObject);
+                                    newGrouping.SetRotationType(rotationType);
+                                    bool rotateUnitOrientations = RandomMap.ExternObjGetGroupingRotateUnitOrientations(externalObject);
+                                    newGrouping.SetRotateUnitOrientations(rotateUnitOrientations);
+                                    if (externalConstraints != null)
+                                    {
+                                        foreach (Constraint item in externalConstraints)
                                         {
-                                            newGrouping.AddToClass(questTargetClass);
+                                            newGrouping.AddConstraint(item);
                                         }
-                                        GroupingRotationType rotationType = RandomMap.ExternObjGetGroupingRotationType(externalObject);
-                                        newGrouping.SetRotationType(rotationType);
-                                        bool rotateUnitOrientations = RandomMap.ExternObjGetGroupingRotateUnitOrientations(externalObject);
-                                        newGrouping.SetRotateUnitOrientations(rotateUnitOrientations);
-                                        if (external_constraints != null)
-                                        {
-                                            System.Collections.IEnumerator eingen4 = (external_constraints).GetEnumerator();
-                                            Constraint item;
-                                            while (eingen4.MoveNext())
-                                            {
-                                                item = (Constraint)eingen4.Current;
-                                                {
-                                                    newGrouping.AddConstraint(item);
-                                                }
-                                            }
-                                        }
-                                        if (flag)
-                                        {
-                                            newGrouping.PlaceAtAreaLoc(teamNum, anyArea, count);
-                                        }
-                                        else
-                                        {
-                                            newGrouping.PlaceInArea(teamNum, anyArea, count);
-                                        }
+                                    }
+                                    if (placeAtCenter)
+                                    {
+                                        newGrouping.PlaceAtAreaLoc(teamNum, area, count);
+                                    }
+                                    else
+                                    {
+                                        newGrouping.PlaceInArea(teamNum, area, count);
                                     }
                                 }
                             }
