@@ -168,26 +168,19 @@ public partial class RMScript : RandomMap
     private void CreatePlayerAreas(Class playerAreaClass, int tiles, bool debug, bool ignoreAI)
     {
         int areaCounter = 1;
-        float fa = RandomMap.AreaTilesToFraction(tiles);
-        int i;
-        for (i = 1; i < base.cNumberPlayers; i++)
+        float sizeFraction = RandomMap.AreaTilesToFraction(tiles);
+        for (int i = 1; i < base.cNumberPlayers; i++)
         {
-            if (ignoreAI && !RandomMap.IsPlayerHuman(i))
+            if (!ignoreAI || RandomMap.IsPlayerHuman(i))
             {
-            }
-            else
-            {
-                if (RandomMap.IsPlayerSpectator(i))
-                {
-                }
-                else
+                if (!RandomMap.IsPlayerSpectator(i))
                 {
                     // The area name counts only the areas actually built. For example, if player 1
                     // is skipped and player 2 is not, player 2's area is named "Player1".
                     Area playerStart = new Area("Player" + areaCounter);
                     areaCounter++;
                     playerStart.SetAsPlayersArea(i);
-                    playerStart.SetSize(fa, fa);
+                    playerStart.SetSize(sizeFraction, sizeFraction);
                     playerStart.AddToClass(playerAreaClass);
                     // Full coherence combined with exactly one blob keeps each start area as a
                     // single compact region around the player's location.
