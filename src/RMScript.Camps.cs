@@ -91,7 +91,7 @@ public partial class RMScript : RandomMap
             TriggerCondition_QuestVarCheck(strReqQuestVar, "==", 0);
         }
         // Spawning stops at a population of 180 or more, and once ATTACK_COMPLETE is non-zero.
-        TriggerCondition_PlayerPopulation(playerID, "<", 180);
+        TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
         TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
         TriggerEffect_ArmyDeploy(playerID, deployArmyID, strDeployUnit, campLocString, 1, startActiveString);
         
@@ -213,7 +213,7 @@ public partial class RMScript : RandomMap
         {
             TriggerCondition_QuestVarCheck(strReqQuestVar, "==", 0);
         }
-        TriggerCondition_PlayerPopulation(playerID, "<", 180);
+        TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
         TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
         TriggerEffect_ArmyDeploy(playerID, deployArmyID, strDeployUnit, campLocString, 1, startActiveString);
         
