@@ -150,8 +150,7 @@ public partial class RMScript:RandomMap {
         //Do some AgeUps given the bonus players civ also
         AgeUpMatching(m_ExtrasPlayerID, m_Ally02PlayerID);
 
-        TechLevelSet nTechSet;
-        nTechSet = new TechLevelSet();
+        TechLevelSet nTechSet = new TechLevelSet();
 
         nTechSet.TOW_TechLevel = 2;
         nTechSet.ECO_TechLevel = 2;
@@ -164,8 +163,7 @@ public partial class RMScript:RandomMap {
         UtilsCH_UpgradeTech(m_Ally01PlayerID, nTechSet, 2, RandFloat(10.0f, 40.0f));
         UtilsCH_UpgradeTech(m_Ally02PlayerID, nTechSet, 2, RandFloat(10.0f, 40.0f));
 
-        TechLevelSet nTechSet2;
-        nTechSet2 = new TechLevelSet();
+        TechLevelSet nTechSet2 = new TechLevelSet();
 
         nTechSet2.TOW_TechLevel = 3;
         nTechSet2.ECO_TechLevel = 3;
@@ -176,16 +174,14 @@ public partial class RMScript:RandomMap {
         UtilsCH_UpgradeTech(m_Ally01PlayerID, nTechSet2, 3, RandFloat(10.0f, 40.0f));
         UtilsCH_UpgradeTech(m_Ally02PlayerID, nTechSet2, 3, RandFloat(10.0f, 40.0f));
 
-        TechLevelSet nTechSet3;
-
-        nTechSet3 = new TechLevelSet();
+        TechLevelSet nTechSet3 = new TechLevelSet();
 
         nTechSet3.WAL_TechLevel = 3;
 
         // Walls go to level 3 for the enemy side right away, with no age argument and zero delay.
-        UtilsCH_UpgradeTech((m_EnemyAIPlayerID), nTechSet3, 0f);
-        UtilsCH_UpgradeTech((m_Camp01PlayerID), nTechSet3, 0f);
-        UtilsCH_UpgradeTech((m_ExtrasPlayerID), nTechSet3, 0f);
+        UtilsCH_UpgradeTech(m_EnemyAIPlayerID, nTechSet3, 0f);
+        UtilsCH_UpgradeTech(m_Camp01PlayerID, nTechSet3, 0f);
+        UtilsCH_UpgradeTech(m_ExtrasPlayerID, nTechSet3, 0f);
 
         string strPlayer1 = UtilsAH_ConvertAreaToTriggerString("Player1");
         string strPlayer3 = UtilsAH_ConvertAreaToTriggerString("Player3");
@@ -475,7 +471,7 @@ public partial class RMScript:RandomMap {
         int nTriggerHandle = UtilsCA_MakeCampAtLocForceArmy(PlayerID, null, strUnitType, nStartDelay, nSpawnInterval,
             strTargetLoc, m_DefaultObjClass, Loc[0], Loc[1], strReqQuestVar, MaintainCount);
 
-        return (nTriggerHandle);
+        return nTriggerHandle;
     }
 
     /// <summary>
@@ -495,7 +491,7 @@ public partial class RMScript:RandomMap {
             TriggerCondition_QuestVarCheck(strRequiredEvent, "==", 1);
         }
 
-        return (nTriggerHandle);
+        return nTriggerHandle;
     }
 
     /// <summary>
@@ -515,9 +511,9 @@ public partial class RMScript:RandomMap {
 
         // The age tech is looked up for every age, but only ages above 1 add a condition, since a
         // player starts in age 1.
-        if (nReqAge > 1) TriggerCondition_TechStatusEquals(PlayerID, nTechHandle, 2);
+        if (nReqAge > 1) TriggerCondition_TechStatusEquals(PlayerID, nTechHandle, m_TechStatusActive);
 
-        return (nTriggerHandle);
+        return nTriggerHandle;
     }
 
     /// <summary>
@@ -531,34 +527,30 @@ public partial class RMScript:RandomMap {
         int nEnemyAge2TechID = UtilsCH_GetAgeTechID(EnemyID, 2);
         int nEnemyAge3TechID = UtilsCH_GetAgeTechID(EnemyID, 3);
 
-        int nTriggerHandle1;
-        int nTriggerHandle2;
-
         // Created with both flags false so it does not run by itself. It waits for the FireEvent
         // from the AGECHECK trigger below.
-        nTriggerHandle1 = CreateTrigger("AGEUP_P" + PlayerID + "_AGE2", false, false);
+        int nTriggerHandle1 = CreateTrigger("AGEUP_P" + PlayerID + "_AGE2", false, false);
         // After being fired, this trigger still waits its own timer, for a random 10 to 120 second
         // lag behind the enemy.
         TriggerCondition_Timer(RandFloat(10.0f, 120.0f));
-        // Status 2 is the active tech status (m_TechStatusActive), so the player is placed in the
-        // age outright with no research.
-        TriggerEffect_SetTechStatus((PlayerID), nPlayerAge2TechID, 2);
+        // The active tech status places the player in the age outright, with no research.
+        TriggerEffect_SetTechStatus(PlayerID, nPlayerAge2TechID, m_TechStatusActive);
 
-        nTriggerHandle2 = CreateTrigger("AGEUP_P" + PlayerID + "_AGE3", false, false);
+        int nTriggerHandle2 = CreateTrigger("AGEUP_P" + PlayerID + "_AGE3", false, false);
         TriggerCondition_Timer(RandFloat(10.0f, 120.0f));
-        TriggerEffect_SetTechStatus((PlayerID), nPlayerAge3TechID, 2);
+        TriggerEffect_SetTechStatus(PlayerID, nPlayerAge3TechID, m_TechStatusActive);
 
         // The AGECHECK triggers hold no handle. Their trigger names carry EnemyID, so a second
         // call with the same EnemyID would produce the same name.
         CreateTrigger("AGECHECK_P" + EnemyID + "_AGE2");
-        TriggerCondition_TechStatusEquals((EnemyID), nEnemyAge2TechID, 2);
+        TriggerCondition_TechStatusEquals(EnemyID, nEnemyAge2TechID, m_TechStatusActive);
 
         TriggerEffect_FireEvent(nTriggerHandle1);
 
         // Age 3 is gated only on the enemy's age 3 tech, not on this player's own age 2. Both
         // triggers are independent, so their order is set by the enemy's progress and the timers.
         CreateTrigger("AGECHECK_P" + EnemyID + "_AGE3");
-        TriggerCondition_TechStatusEquals((EnemyID), nEnemyAge3TechID, 2);
+        TriggerCondition_TechStatusEquals(EnemyID, nEnemyAge3TechID, m_TechStatusActive);
 
         TriggerEffect_FireEvent(nTriggerHandle2);
     }
