@@ -43,7 +43,7 @@ public partial class RMScript : RandomMap
         RMScript.ExternalObjectSet result = new RMScript.ExternalObjectSet();
         result.ObjectList = new System.Collections.Generic.Dictionary<string, ObjectDef>();
         result.GroupingList = new System.Collections.Generic.Dictionary<string, Grouping>();
-        for (int externalObject = 0; externalObject < base.cNumberExternalObjects; externalObject++)
+        for (int externalObject = 0; externalObject < cNumberExternalObjects; externalObject++)
         {
             string areaString = RandomMap.ExternObjGetArea(externalObject);
             Area area = RandomMap.FindArea(areaString);
@@ -169,7 +169,7 @@ public partial class RMScript : RandomMap
     {
         int areaCounter = 1;
         float sizeFraction = RandomMap.AreaTilesToFraction(tiles);
-        for (int i = 1; i < base.cNumberPlayers; i++)
+        for (int i = 1; i < cNumberPlayers; i++)
         {
             if (!ignoreAI || RandomMap.IsPlayerHuman(i))
             {
@@ -196,7 +196,7 @@ public partial class RMScript : RandomMap
                     playerStart.SetWarnFailure(false);
                     playerStart.SetQuest(true);
                     playerStart.Build();
-                    base.SetQuestTargetPlaceAtCenter("Player" + (areaCounter - 1), true);
+                    SetQuestTargetPlaceAtCenter("Player" + (areaCounter - 1), true);
                 }
             }
         }
